@@ -560,7 +560,7 @@ public class MenuSceneController : MonoBehaviour {
 
 	/// <summary>
 	/// This method will be called by the UI elements on the leaderboard item.
-	/// It plays the button click sound and checks that the leaderboard manager is present.
+	/// It plays the button click sound and shows the leaderboard through GooglePlayServices.
 	/// </summary>
 	public void UIButton_Leaderboard()
 	{
@@ -576,15 +576,17 @@ public class MenuSceneController : MonoBehaviour {
 			Debug.LogWarning("We have tried to play a sound but the sound manager is null.");
 		}
 
-		// if the leaderboard manager singleton isn't null.
-		if (LeaderboardManager.singleton != null)
+		// if the google play services instance isn't null.
+		if (GooglePlayServices.instance != null)
 		{
+			// we show the leaderboard.
+			GooglePlayServices.instance.ShowLeaderboardUI();
 		}
 		else
 		{
-			// otherwise, we just debug something saying that we need to set up the leaderboard manager
+			// otherwise, we just debug something saying that we need to set up google play services
 			// to do something like this.
-			Debug.LogWarning("Leaderboard Manager isn't present in this scene. We won't be able to show" +
+			Debug.LogWarning("Google Play Services isn't present in this scene. We won't be able to show" +
 				" the leaderboard.");
 		}
 	}

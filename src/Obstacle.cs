@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An obstacle is either NORMAL, which is fixed in place until something pushes it, or EXPLOSIVE,
+/// An obstacle is either STATIC, which is fixed in place until something pushes it, or EXPLOSIVE,
 /// which is physics-driven and blows up when hit by a projectile and, optionally, by other
 /// obstacles.
 /// </summary>
@@ -39,8 +39,8 @@ public class Obstacle : MonoBehaviour {
 		//when game starts all obstacles should be
 		//kinematic and with gravity disabled.
 		//=========================================
-		if (obstacleType == ObstacleType.NORMAL) {
-			// NORMAL obstacles are kinematic with no gravity, so they stay still until something
+		if (obstacleType == ObstacleType.STATIC) {
+			// STATIC obstacles are kinematic with no gravity, so they stay still until something
 			// acts on them. They still collide, so the target can rest on them.
 			myRigidbody.isKinematic = true;
 			myRigidbody.useGravity = false;
