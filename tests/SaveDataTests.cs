@@ -9,12 +9,7 @@ public class SaveDataTests
 {
 	static LevelManager StartMenuWithThreeLevels()
 	{
-		Engine.Reset();
-		var settings = ScriptableObject.CreateInstance<LevelSettingsScriptableObject>();
-		settings.levelsScenesStringList.AddRange(new[] { "Level1", "Level2", "Level3" });
-		Engine.RegisterScene(GameSettings.MENU_SCENE, () => { });
-		Engine.Build(() => new GameObject("LevelManager").AddComponent<LevelManager>().levelSettings = settings);
-		Engine.LoadScene(GameSettings.MENU_SCENE);
+		Host.Start();
 		return LevelManager.singleton;
 	}
 
@@ -76,32 +71,23 @@ public class SaveDataTests
 		Assert.Equal(0, PlayerPrefs.GetInt("IsFirstTime", 1));
 	}
 
-	static SoundManager StartSoundManager()
-	{
-		Engine.Build(() =>
-		{
-			var sound = new GameObject("SoundManager").AddComponent<SoundManager>();
-			sound.musicSource = sound.gameObject.AddComponent<AudioSource>();
-			sound.soundFXSource = sound.gameObject.AddComponent<AudioSource>();
-		});
-		return SoundManager.singleton;
-	}
-
 	[Fact]
 	public void MusicStateSurvivesARestartOfTheSoundManager()
 	{
-		Engine.Reset();
-		SoundManager sound = StartSoundManager();
+		Host.Start();
+		SoundManager sound = SoundManager.singleton;
 		Assert.True(sound.musicState);
-		sound.PlayBackgroundMusic(new AudioClip("menu"));
 		Assert.True(sound.musicSource.isPlaying);
 		sound.UpdateMusicState(false);
 		Assert.False(sound.musicSource.isPlaying);
 
+		// The splash scene makes a new SoundManager once the old one is gone.
 		Object.DestroyImmediate(sound.gameObject);
-		sound = StartSoundManager();
-		Assert.False(sound.musicState);
-		sound.PlayBackgroundMusic(new AudioClip("menu"));
-		Assert.False(sound.musicSource.isPlaying);
+		Engine.LoadScene(Scenes.SPLASH_SCENE);
+		Engine.LoadScene(GameSettings.MENU_SCENE);
+		Engine.Frame();
+		Assert.NotSame(sound, SoundManager.singleton);
+		Assert.False(SoundManager.singleton.musicState);
+		Assert.False(SoundManager.singleton.musicSource.isPlaying);
 	}
 }

@@ -205,6 +205,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 
+		public T[] GetComponents<T>() => gameObject.components.OfType<T>().ToArray();
+
 		/// <summary>After a clone: references into the cloned tree move to the copies.</summary>
 		internal void Remap(Dictionary<Object, Object> map)
 		{

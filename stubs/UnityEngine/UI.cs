@@ -130,6 +130,9 @@ namespace UnityEngine.SceneManagement
 		}
 
 		public string name { get; }
+
+		/// <summary>The scene's top objects in creation order; those kept across loads are not in it.</summary>
+		public GameObject[] GetRootGameObjects() => GameObject.all.Where(g => g.transform.parent == null && !g.kept).ToArray();
 	}
 
 	public static class SceneManager
