@@ -383,8 +383,9 @@ public class GameplayManager : MonoBehaviour {
 	//=========================================
 	public void GameOver ()
 	{
-		// gameOver is not set here. Target's win check reads that flag, so a target landing after
-		// this point could still trigger a win.
+		// Target's win check reads this flag, so a target landing after this point no longer
+		// turns the loss into a win. ContinueGame clears it.
+		gameOver = true;
 		Debug.Log ("Game Over. Game won: "+gameWon);
 
 		//update in game UI Panels for gameover
