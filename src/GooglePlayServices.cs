@@ -178,23 +178,23 @@ public class GooglePlayServices : MonoBehaviour
         // example, 60 stars unlocks the 50, 20, 10 and 5 tiers, and fewer than 5 unlocks nothing.
         if (starsNum >= 100)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_STARS_100");
+            UnlockAchievement(GPGSIds.achievement_100_stars);
         }
         if (starsNum >= 50)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_STARS_50");
+            UnlockAchievement(GPGSIds.achievement_50_stars);
         }
         if (starsNum >= 20)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_STARS_20");
+            UnlockAchievement(GPGSIds.achievement_20_stars);
         }
         if (starsNum >= 10)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_STARS_10");
+            UnlockAchievement(GPGSIds.achievement_10_stars);
         }
         if (starsNum >= 5)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_STARS_5");
+            UnlockAchievement(GPGSIds.achievement_5_stars);
         }
     }
 
@@ -209,19 +209,19 @@ public class GooglePlayServices : MonoBehaviour
         // nothing.
         if (gamesPlayed >= 500)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_GAMES_500");
+            UnlockAchievement(GPGSIds.achievement_500_games);
         }
         if (gamesPlayed >= 200)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_GAMES_200");
+            UnlockAchievement(GPGSIds.achievement_200_games);
         }
         if (gamesPlayed >= 100)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_GAMES_100");
+            UnlockAchievement(GPGSIds.achievement_100_games);
         }
         if (gamesPlayed >= 10)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_GAMES_10");
+            UnlockAchievement(GPGSIds.achievement_10_games);
         }
     }
 
@@ -235,19 +235,19 @@ public class GooglePlayServices : MonoBehaviour
         // Every tier reached is reported; a total below 500 unlocks nothing.
         if (totalScore >= 10000)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_SCORE_10000");
+            UnlockAchievement(GPGSIds.achievement_10000_score);
         }
         if (totalScore >= 5000)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_SCORE_5000");
+            UnlockAchievement(GPGSIds.achievement_5000_score);
         }
         if (totalScore >= 1000)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_SCORE_1000");
+            UnlockAchievement(GPGSIds.achievement_1000_score);
         }
         if (totalScore >= 500)
         {
-            UnlockAchievement("ACHIEVEMENT_ID_SCORE_500");
+            UnlockAchievement(GPGSIds.achievement_500_score);
         }
     }
 
@@ -498,6 +498,14 @@ public class GooglePlayServices : MonoBehaviour
     /// <param name="game"></param>
     public void OnSavedGameSelected(SelectUIStatus status, ISavedGameMetadata game)
     {
+        // The picked save is opened and read through OnSavedGameOpened, like a load.
+        if (status == SelectUIStatus.SavedGameSelected)
+        {
+            isSaving = false;
+            ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(game.Filename, DataSource.ReadCacheOrNetwork,
+                                                                                  GooglePlayGames.BasicApi.SavedGame.ConflictResolutionStrategy.UseLongestPlaytime,
+                                                                                  OnSavedGameOpened);
+        }
     }
 
     /// <summary>

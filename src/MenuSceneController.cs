@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -593,9 +594,18 @@ public class MenuSceneController : MonoBehaviour {
 
 	/// <summary>
 	/// This method will be called by UI elements on button click.
+	/// It signs out of Play Games when signed in, otherwise it signs in.
 	/// </summary>
 	public void UIButton_Logout()
 	{
+		if (PlayGamesPlatform.Instance.IsAuthenticated())
+		{
+			PlayGamesPlatform.Instance.SignOut();
+		}
+		else
+		{
+			GooglePlayServices.instance.SignIn();
+		}
 	}
 
     /// <summary>
