@@ -20,6 +20,13 @@ public static class SaveSystemManager {
 		PlayerPrefs.Save ();
 	}
 
+	static void AddToPlayerStat (string stat, int amount)
+	{
+		JSONNode stats = LoadPlayerStats ();
+		stats ["PlayerStats"] [stat].AsInt += amount;
+		SavePlayerStats (stats);
+	}
+
 	public static int GetNumberOfGamesPlayed ()
 	{
 		return LoadPlayerStats () ["PlayerStats"] ["GamesPlayed"].AsInt;
@@ -27,9 +34,7 @@ public static class SaveSystemManager {
 
 	public static void AddGamesPlayedPlayerData (int gamesPlayed)
 	{
-		JSONNode stats = LoadPlayerStats ();
-		stats ["PlayerStats"] ["GamesPlayed"].AsInt += gamesPlayed;
-		SavePlayerStats (stats);
+		AddToPlayerStat ("GamesPlayed", gamesPlayed);
 	}
 
 	public static int GetTotalScore ()
@@ -39,9 +44,7 @@ public static class SaveSystemManager {
 
 	public static void AddScorePlayerData (int score)
 	{
-		JSONNode stats = LoadPlayerStats ();
-		stats ["PlayerStats"] ["TotalScore"].AsInt += score;
-		SavePlayerStats (stats);
+		AddToPlayerStat ("TotalScore", score);
 	}
 
 	// Nothing in the game sells the removal of ads, so this only reads the saved flag.

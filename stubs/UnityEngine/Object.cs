@@ -114,8 +114,6 @@ namespace UnityEngine
 			}
 		}
 
-		public GameObject gameObject => this;
-
 		public bool activeSelf => active;
 
 		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -127,11 +125,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-
-		public T GetComponentInParent<T>() where T : Component
-		{
-			return GetComponent<T>() ?? transform.parent?.gameObject.GetComponentInParent<T>();
-		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
