@@ -143,33 +143,18 @@ public class GameplayTests
 		Assert.Equal("G O O D  J O B", Text("GameOverText"));
 	}
 
-	// Clicks the button and checks the fade image covers the screen until the scene loads.
-	public static void ClickThroughTheFade(string button, string scene)
-	{
-		string before = Host.Scene;
-		Host.Find<Button>(button).onClick.Invoke();
-		FadeImageUI fade = Host.Find<FadeImageUI>("FadeImage");
-		Assert.True(fade.gameObject.activeInHierarchy);
-		Assert.Equal(Vector2.one.ToString(), fade.rectransfromReference.anchorMax.ToString());
-		Assert.Same(fade.transform, fade.transform.parent.GetChild(fade.transform.parent.childCount - 1));
-		Assert.Equal(before, Host.Scene);
-		Engine.Frame();
-		Assert.Equal(scene, Host.Scene);
-		Assert.False(Host.Find<FadeImageUI>("FadeImage").gameObject.activeSelf);
-	}
-
 	[Fact]
 	public void RetryNextLevelAndMenuLoadTheirScenesThroughTheFade()
 	{
 		PlayTo(1);
 		Host.Run(Hit, "wait 2");
-		ClickThroughTheFade("RetryButton", "Level1");
+		Host.ClickThroughTheFade("RetryButton", "Level1");
 		Assert.Equal(2, SaveSystemManager.GetNumberOfGamesPlayed());
 		Host.Run(Hit, "wait 2");
-		ClickThroughTheFade("NextLevelButton", "Level2");
+		Host.ClickThroughTheFade("NextLevelButton", "Level2");
 		Assert.Equal(1, LevelManager.singleton.currentLevelIndex);
 		Host.Run(Hit, "wait 2");
-		ClickThroughTheFade("MenuButton", "MenuScene");
+		Host.ClickThroughTheFade("MenuButton", "MenuScene");
 	}
 
 	[Fact]

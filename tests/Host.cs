@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
 
 // Runs the game the way the README starts it, with the stand-ins' settings.
 static class Host
@@ -32,6 +34,21 @@ static class Host
 			Console.SetOut(console);
 		}
 		return output.ToString();
+	}
+
+	// Clicks the button and checks the fade image covers the screen until the scene loads.
+	public static void ClickThroughTheFade(string button, string scene)
+	{
+		string before = Scene;
+		Find<Button>(button).onClick.Invoke();
+		FadeImageUI fade = Find<FadeImageUI>("FadeImage");
+		Assert.True(fade.gameObject.activeInHierarchy);
+		Assert.Equal(Vector2.one.ToString(), fade.rectransfromReference.anchorMax.ToString());
+		Assert.Same(fade.transform, fade.transform.parent.GetChild(fade.transform.parent.childCount - 1));
+		Assert.Equal(before, Scene);
+		Engine.Frame();
+		Assert.Equal(scene, Scene);
+		Assert.False(Find<FadeImageUI>("FadeImage").gameObject.activeSelf);
 	}
 
 	public static string Scene => SceneManager.GetActiveScene().name;

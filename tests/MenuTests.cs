@@ -131,9 +131,9 @@ public class MenuTests
 	{
 		Host.Start();
 		Host.Run("click LevelSelectButton");
-		GameplayTests.ClickThroughTheFade("LevelButton", "Level1");
+		Host.ClickThroughTheFade("LevelButton", "Level1");
 		Host.Run("click CloseTutorialButton", "tap 400 400", "wait 2");
-		GameplayTests.ClickThroughTheFade("MenuButton", "MenuScene");
+		Host.ClickThroughTheFade("MenuButton", "MenuScene");
 
 		Transform camera = Host.Find<Transform>("Main Camera"), planet = Host.Find<Transform>("Planet"), spider = Host.Find<Transform>("Spider");
 		Host.Run("wait 12.5");
