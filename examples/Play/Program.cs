@@ -117,7 +117,7 @@ public static class Game
 	}
 
 	// The enabled components of the active objects of the scene, in hierarchy order.
-	public static IEnumerable<T> Active<T>() where T : Behaviour
+	static IEnumerable<T> Active<T>() where T : Behaviour
 	{
 		var stack = new Stack<Transform>(SceneManager.GetActiveScene().GetRootGameObjects().Select(g => g.transform).Reverse());
 		while (stack.Count > 0)

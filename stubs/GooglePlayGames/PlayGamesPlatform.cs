@@ -202,10 +202,11 @@ namespace GooglePlayGames
 					callback(SavedGameRequestStatus.AuthenticationError, null);
 					return;
 				}
-				Directory.CreateDirectory(Folder);
-				if (!File.Exists(Path.Combine(Folder, filename)))
+				string path = Path.Combine(Folder, filename);
+				Directory.CreateDirectory(Path.GetDirectoryName(path));
+				if (!File.Exists(path))
 				{
-					File.WriteAllBytes(Path.Combine(Folder, filename), new byte[0]);
+					File.WriteAllBytes(path, new byte[0]);
 				}
 				callback(SavedGameRequestStatus.Success, new Metadata(filename));
 			}
