@@ -55,7 +55,7 @@ public class GameplayManager : MonoBehaviour {
 		//=====================================================
 		everythingSet = true;
 		// The missing-camera check comes first because the projectile start point below falls back
-		// to the camera transform. With no camera at all that fallback would throw.
+		// to the camera transform. With no camera at all that fallback is skipped.
 		if (mainCamera == null) {
 			mainCamera = Camera.main;
 			Debug.LogWarning("Main camera isn't assigned in inspector. Trying to get the main camera of the scene.");
@@ -67,7 +67,7 @@ public class GameplayManager : MonoBehaviour {
 
 		//check if projectile start point is NOT set.
 		//===========================================
-		if (projectileStartPoint == null) {
+		if (projectileStartPoint == null && mainCamera != null) {
 			Debug.LogWarning ("You haven't set a projectile start position. We will use the camera position instead.");
 			projectileStartPoint = mainCamera.transform;
 		}
@@ -85,7 +85,7 @@ public class GameplayManager : MonoBehaviour {
 
 		//just in case we got a collider attached to the projectile start pos.
 		//====================================================================
-		Collider projectileCollider = projectileStartPoint.gameObject.GetComponent<Collider> ();
+		Collider projectileCollider = (projectileStartPoint != null) ? projectileStartPoint.gameObject.GetComponent<Collider> () : null;
 		if (projectileCollider != null) {
 			projectileCollider.enabled = false;
 			Debug.LogWarning (
@@ -167,9 +167,10 @@ public class GameplayManager : MonoBehaviour {
 				//only shoot on mouse click or touch press left button
 				//====================================================
 				if (Input.GetMouseButtonDown (0)) {
-					//check if mouse is over some UI item
+					//check if the touch (pointer 0) or the mouse is over some UI item
 					bool pointerIsOverUIElement = 
-						EventSystem.current.IsPointerOverGameObject(0);
+						EventSystem.current.IsPointerOverGameObject(0) ||
+						EventSystem.current.IsPointerOverGameObject();
 
 					// Taps over UI, such as the pause button, must not also fire a shot.
 					if (!pointerIsOverUIElement) {
@@ -423,8 +424,8 @@ public class GameplayManager : MonoBehaviour {
 
 		int numberOfStars = 0;
 
-		//1 star => 0.001 - 0.34f
-		if (percentageOfCompletion > 0f) {
+		//1 star => 0 - 0.34f (0 is a win with the last shot)
+		if (percentageOfCompletion >= 0f) {
 			numberOfStars += 1;
 			
 		} 

@@ -137,8 +137,8 @@ public class GameplayUIController : MonoBehaviour {
 		//============================================
 		gameOverText.text = (gameWon==true)? gameWonString: gameLostString;
 
-		// Continue and rate need a connection. The continue value is overwritten below by the
-		// lost-and-not-continued rule, so only the rate button keeps this result.
+		// Continue and rate need a connection. Below, continue also needs the lost-and-not-continued
+		// rule.
 		continueButton.interactable = rateButton.interactable =
 			Utilities.CheckIfInternetConnection ();
 		// This is provisional. When a LevelManager exists, it is overridden below by whether the
@@ -170,7 +170,7 @@ public class GameplayUIController : MonoBehaviour {
 
 		//the continue button is usable only if we lost the game and haven't continued yet
 		//================================================================
-		continueButton.interactable = (GameplayManager.singleton.continuedGame == false && gameWon == false);
+		continueButton.interactable &= (GameplayManager.singleton.continuedGame == false && gameWon == false);
 
 
 		//only display continue button if unity ads are enabled

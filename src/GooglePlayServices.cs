@@ -468,8 +468,12 @@ public class GooglePlayServices : MonoBehaviour
     void OnSavedGameDataWritten(SavedGameRequestStatus status, ISavedGameMetadata game)
     {
         // This is local time in a fixed format, shown after "Last Sync Was On:" in ProfileManage.
-        string newDateAndTime = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
-        PlayerPrefs.SetString("LastSyncTime", newDateAndTime);
+        // A failed write keeps the last good time.
+        if (status == SavedGameRequestStatus.Success)
+        {
+            string newDateAndTime = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+            PlayerPrefs.SetString("LastSyncTime", newDateAndTime);
+        }
     }
 
     /// <summary>
@@ -522,7 +526,7 @@ public class GooglePlayServices : MonoBehaviour
         // This logs in only when no PlayFab session exists, a code was returned, and the Android
         // API level is below 26. On newer devices PlayFab is never logged in from here, so
         // SavePrefabData does nothing there.
-        if (!PlayFabClientAPI.IsClientLoggedIn() && serverAuthCode != string.Empty && getSDKInt() < 26)
+        if (!PlayFabClientAPI.IsClientLoggedIn() && !string.IsNullOrEmpty(serverAuthCode) && getSDKInt() < 26)
         {
             // CreateAccount makes the first login for a Google account create its PlayFab account.
             LoginWithGoogleAccountRequest request = new LoginWithGoogleAccountRequest()

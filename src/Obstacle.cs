@@ -82,12 +82,9 @@ public class Obstacle : MonoBehaviour {
 		foreach (Collider col in allColliders) {
 			Rigidbody rgb = col.GetComponent<Rigidbody> ();
 			if (rgb != null) {
-				float distanceToRgb = Vector3.Distance (transform.position, rgb.position);
-				// The force is scaled by distance, so far bodies get a larger base force than near
-				// ones. Unity then reduces it with distance inside explosionRadius. The sphere
-				// also includes this obstacle's own Rigidbody, which is at distance 0 and so gets
-				// zero force.
-				rgb.AddExplosionForce(distanceToRgb* explosionForce,transform.position,explosionRadius);
+				// Unity reduces the force with distance inside explosionRadius, so near bodies get
+				// the most. The sphere also includes this obstacle's own Rigidbody, at distance 0.
+				rgb.AddExplosionForce(explosionForce,transform.position,explosionRadius);
 			}
 		}
 	}

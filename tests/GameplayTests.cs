@@ -82,6 +82,13 @@ public class GameplayTests
 		Assert.Equal(7, LevelManager.singleton.GetNumberOfStarsForAllLevels());
 
 		Assert.DoesNotContain("not interactable", Host.Run("click MenuButton", "click LevelSelectButton", "show"));
+
+		// A win with the last shot still earns a star.
+		PlayTo(1);
+		Host.Run(Miss, Miss, Hit, "wait 2");
+		Assert.Equal("G O O D  J O B", Text("GameOverText"));
+		Assert.True(Active("Star1"));
+		Assert.Equal("Score: 10", Text("ScoreText"));
 	}
 
 	[Fact]
@@ -177,6 +184,13 @@ public class GameplayTests
 		Host.Run("tap 443 400", "wait 2");
 		Assert.False(Host.Find<Obstacle>("ExplosiveBarrel").gameObject.activeSelf);
 		Assert.Equal("G A M E  C O M P L E T E", Text("GameOverText"));
+
+		// A target right beside the barrel, at half the distance, is pushed harder.
+		float far = GameplayManager.singleton.target.myRigidbody.velocity.x;
+		PlayTo(3);
+		GameplayManager.singleton.target.transform.position += new Vector3(1f, 0f, 0f);
+		Host.Run("tap 443 400", "wait 2");
+		Assert.True(GameplayManager.singleton.target.myRigidbody.velocity.x < far * 1.5f);
 	}
 
 	[Fact]

@@ -109,6 +109,8 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current => Object.FindObjectOfType<EventSystem>();
 
+		public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
+
 		/// <summary>True when the mouse is inside the screen rectangle of an active, enabled Image.</summary>
 		public bool IsPointerOverGameObject(int pointerId)
 		{
