@@ -33,7 +33,7 @@ public class FadeScreenManager : MonoBehaviour
         }
     }
 
-    private void LevelLoaded(Scene arg0, LoadSceneMode arg1)
+    private void LevelLoaded(Scene scene, LoadSceneMode mode)
     {
         if (enableFade)
         {

@@ -45,7 +45,7 @@ public class LevelManager : MonoBehaviour
     /// This runs after every scene load but rebuilds levels only in the menu scene. It checks the
     /// active scene name rather than the scene passed in.
     /// </summary>
-    private void LevelLoaded(Scene arg0, LoadSceneMode arg1)
+    private void LevelLoaded(Scene scene, LoadSceneMode mode)
     {
         if (string.Equals(SceneManager.GetActiveScene().name, GameSettings.MENU_SCENE))
         {
@@ -112,11 +112,11 @@ public class LevelManager : MonoBehaviour
             //We get our level data Json from the playerprefs as a string
             JSONNode levelData = JSON.Parse(PlayerPrefs.GetString(GameSettings.LEVEL_DATA_PP));
 
-            int temp = levelData["LevelsData"]["LevelsUnlockedCounter"].AsInt;
+            int levelsUnlockedCounter = levelData["LevelsData"]["LevelsUnlockedCounter"].AsInt;
 
             // Only Level_0 to Level_(counter-1) are read. The counter must not exceed
             // levels.Count, or levels[i] throws.
-            for (int i = 0; i < temp; i++)
+            for (int i = 0; i < levelsUnlockedCounter; i++)
             {
                 bool unlocked = levelData["LevelsData"]["Level_" + i]["Unlocked"].AsBool;
                 bool finished = levelData["LevelsData"]["Level_" + i]["Finished"].AsBool;
@@ -207,9 +207,9 @@ public class LevelManager : MonoBehaviour
         // Only Level_0 to Level_(counter-1) are summed; levels that are not unlocked add nothing.
         JSONNode data = JSON.Parse(PlayerPrefs.GetString(GameSettings.LEVEL_DATA_PP));
         int numberOfStars = 0;
-        int temp = data["LevelsData"]["LevelsUnlockedCounter"].AsInt;
+        int levelsUnlockedCounter = data["LevelsData"]["LevelsUnlockedCounter"].AsInt;
 
-        for (int i = 0; i < temp; i++)
+        for (int i = 0; i < levelsUnlockedCounter; i++)
         {
             numberOfStars += data["LevelsData"]["Level_" + i]["NumberOfStarsObtained"].AsInt;
         }
