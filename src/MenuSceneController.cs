@@ -825,7 +825,7 @@ public class MenuSceneController : MonoBehaviour {
                 }
 
                 // we get all levels from the level manager.
-                List<Level> missions = LevelManager.singleton.levels;
+                List<Level> levels = LevelManager.singleton.levels;
 
                 // we instatiate one level ui element per level.
                 if (levelUIElementPrefab != null)
@@ -838,20 +838,20 @@ public class MenuSceneController : MonoBehaviour {
                     for (int j = 0; j < levelsPerPage; j++)
                     {
                         // Page i starts at level i*10, so page 2, slot 4 is level 24.
-                        int globalLevelIndex = i * 10 + j;
+                        int globalLevelIndex = i * levelsPerPage + j;
                         // globalLevelIndex is always below (i+1)*10, so the modulo leaves it
                         // unchanged: 24 % 30 = 24.
-                        int localLevelIndex = globalLevelIndex % ((i + 1) * 10);
+                        int localLevelIndex = globalLevelIndex % ((i + 1) * levelsPerPage);
 
                         // make sure we don't overflow the levels array
-                        if (localLevelIndex < missions.Count)
+                        if (localLevelIndex < levels.Count)
                         {
                             // The element is created at the origin, and SetUpLevelUIElement
                             // receives the page parent to attach it to.
-                            LevelUIElement missionUIElement = Instantiate(levelUIElementPrefab, Vector3.zero, Quaternion.identity);
+                            LevelUIElement levelUIElement = Instantiate(levelUIElementPrefab, Vector3.zero, Quaternion.identity);
                             // Each element gets its level, its index and LevelManager.SelectLevel
                             // as its click callback.
-                            missionUIElement.SetUpLevelUIElement(missions[localLevelIndex], localLevelIndex,
+                            levelUIElement.SetUpLevelUIElement(levels[localLevelIndex], localLevelIndex,
                                 LevelManager.singleton.SelectLevel, levelUIElementParent[i].transform);
                         }
                     }
