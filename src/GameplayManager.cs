@@ -248,7 +248,7 @@ public class GameplayManager : MonoBehaviour {
 		//instantiate the projectile in the right position
 		//================================================
 		Projectile projectileCloned = 
-			Instantiate (projectile, projectileStartPoint.position, Quaternion.identity) as Projectile;
+			Instantiate (projectile, projectileStartPoint.position, Quaternion.identity);
 
 
 		//get the direction to shoot the targeted position
@@ -420,7 +420,7 @@ public class GameplayManager : MonoBehaviour {
 		//calculate how many stars we have
 		//================================
 		float percentageOfCompletion = 1f - 
-			((float)currentNumberOfProjectiles / (float)numberOfProjectilesForLevel);
+			((float)currentNumberOfProjectiles / numberOfProjectilesForLevel);
 
 		int numberOfStars = 0;
 
