@@ -107,12 +107,12 @@ public class GooglePlayServices : MonoBehaviour
         {
             Debug.Log("Login");
             // The callback runs on failure as well as success. ProfileManage checks authentication
-            // again itself, and PrefabInitialize only logs in when a server auth code is present.
+            // again itself, and PlayFabInitialize only logs in when a server auth code is present.
             Social.localUser.Authenticate((bool success) =>
             {
                 // The server auth code only exists after an authentication attempt, so the PlayFab
                 // login has to start from this callback.
-                PrefabInitialize();
+                PlayFabInitialize();
 
                 //We update the game profile with game image, welcome name, etc..
                 ProfileManage();
@@ -442,7 +442,7 @@ public class GooglePlayServices : MonoBehaviour
         {
             string stringData;
             // Zero length means no save existed online. Clearing IsFirstTime lets SaveData and
-            // SavePrefabData start uploading.
+            // SavePlayFabData start uploading.
             if (savedData.Length == 0)
             {
                 stringData = string.Empty;
@@ -515,9 +515,9 @@ public class GooglePlayServices : MonoBehaviour
     /// <summary>
     /// Logs in to PlayFab with the Google account the user is signed in with.
     /// </summary>
-    public void PrefabInitialize()
+    public void PlayFabInitialize()
     {
-        Debug.Log("PrefabInitialize");
+        Debug.Log("PlayFabInitialize");
         // This code is only available because RequestServerAuthCode was set in the client
         // configuration.
         var serverAuthCode = PlayGamesPlatform.Instance.GetServerAuthCode();
@@ -525,7 +525,7 @@ public class GooglePlayServices : MonoBehaviour
         Debug.Log(getSDKInt().ToString());
         // This logs in only when no PlayFab session exists, a code was returned, and the Android
         // API level is below 26. On newer devices PlayFab is never logged in from here, so
-        // SavePrefabData does nothing there.
+        // SavePlayFabData does nothing there.
         if (!PlayFabClientAPI.IsClientLoggedIn() && !string.IsNullOrEmpty(serverAuthCode) && getSDKInt() < 26)
         {
             // CreateAccount makes the first login for a Google account create its PlayFab account.
@@ -552,7 +552,7 @@ public class GooglePlayServices : MonoBehaviour
     /// <summary>
     /// Saves local game data to the cloud.
     /// </summary>
-    public void SavePrefabData()
+    public void SavePlayFabData()
     {
         // This has the same first-time guard as SaveData, so the backend is not written before the
         // first cloud read clears IsFirstTime.

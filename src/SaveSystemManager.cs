@@ -87,7 +87,7 @@ public static class SaveSystemManager {
 	{
 		if (GooglePlayServices.instance != null) {
 			GooglePlayServices.instance.SaveData ();
-			GooglePlayServices.instance.SavePrefabData ();
+			GooglePlayServices.instance.SavePlayFabData ();
 		} else {
 			Debug.LogWarning ("We have tried to save on the cloud but GooglePlayServices isn't in this scene.");
 		}
