@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-// A level's jobs from the player's input to the result, played with the start's commands.
+// A level, from the player's input to the result, played with the start's commands.
 public class GameplayTests
 {
 	const string Hit = "tap 400 400", Miss = "tap 100 550";

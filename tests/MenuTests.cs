@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The menu's settings, Play Games, PlayFab and cloud save jobs, and the scenery, played with the
+// The menu's settings, Play Games, PlayFab and cloud save, and the scenery, played with the
 // start's commands and the stand-ins' settings.
 public class MenuTests
 {
